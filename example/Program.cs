@@ -8,8 +8,8 @@ using UnityEngine.UI;
 public static class Program
 {
 	// The scene's commands: clicks, and those that take a number
-	static readonly Dictionary<string, Action> clicks = new Dictionary<string, Action> ();
-	static readonly Dictionary<string, Func<float, bool>> holds = new Dictionary<string, Func<float, bool>> ();
+	static readonly Dictionary<string, Action> clicks = new ();
+	static readonly Dictionary<string, Func<float, bool>> holds = new ();
 
 	public static void Main ()
 	{

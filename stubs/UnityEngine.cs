@@ -18,6 +18,7 @@ namespace UnityEngine
 		internal static int frames;
 
 		internal static void Say (string line) => Console.WriteLine (line);
+
 		// Lets the given seconds pass in frames of 1/60 s
 		public static void Run (float seconds)
 		{
