@@ -70,18 +70,22 @@ public class Timer : MonoBehaviour
 			sounds [4].volume = 0;
 		else
 			sounds [4].volume = 1;
-		// Update runs many frames per second, so Play restarts each broadcast on every frame of
-		// its second.
-		if (timeElapsed == 15)
-			sounds [0].Play ();
-		if (timeElapsed == 80)
-			sounds [1].Play ();
-		if (timeElapsed == 165)
-			sounds [2].Play ();
-		if (timeElapsed == 260)
-			sounds [3].Play ();
-		if (timeElapsed == 335)
-			sounds [4].Play ();
+		// Checks each second once, so a broadcast starts once and stays stopped if the countdown
+		// stops during its second.
+		if (timeElapsed == nextBroadcastTime)
+		{
+			nextBroadcastTime = timeElapsed + 1;
+			if (timeElapsed == 15)
+				sounds [0].Play ();
+			if (timeElapsed == 80)
+				sounds [1].Play ();
+			if (timeElapsed == 165)
+				sounds [2].Play ();
+			if (timeElapsed == 260)
+				sounds [3].Play ();
+			if (timeElapsed == 335)
+				sounds [4].Play ();
+		}
 		if (timeElapsed == END_TIME) 
 		{
 			Lose();

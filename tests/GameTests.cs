@@ -86,9 +86,9 @@ public class GameTests
 	{
 		Assert.True (timer.losePanel.activeSelf && timer.loseReactor.activeSelf && timer.alarm.isPlaying);
 		Assert.False (timer.gameMusic.isPlaying || timer.staticNoise.isPlaying);
-		Assert.DoesNotContain (timer.sounds, sound => sound.isPlaying);
 		string left = Shown (timer);
 		Engine.Run (2);
+		Assert.DoesNotContain (timer.sounds, sound => sound.isPlaying);
 		Assert.Equal (left, Shown (timer));
 	}
 
@@ -126,7 +126,8 @@ public class GameTests
 	static Timer PullLever (bool lastWrong)
 	{
 		Timer timer = StartGame ();
-		Engine.Run (3);
+		// During the first broadcast's second
+		Engine.Run (15.5f);
 		List<SymbolButton> symbols = Engine.Find<SymbolButton> ();
 		foreach (SymbolButton symbol in symbols)
 			symbol.GetComponent<Toggle> ().isOn = symbol.shouldBePressed != (lastWrong && symbol == symbols[^1]);
@@ -142,7 +143,8 @@ public class GameTests
 		Assert.True (lever.winPanel.activeSelf && lever.winReactor.activeSelf && timer.powerDown.isPlaying);
 		Assert.False (timer.gameMusic.isPlaying || timer.losePanel.activeSelf);
 		Engine.Run (2);
-		Assert.Equal ("TIME LEFT: 462", Shown (timer));
+		Assert.Equal ("TIME LEFT: 450", Shown (timer));
+		Assert.DoesNotContain (timer.sounds, sound => sound.isPlaying);
 
 		Program.Do ("menu");
 		timer = PullLever (true);
