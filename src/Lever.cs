@@ -54,7 +54,7 @@ public class Lever : MonoBehaviour
 		gameMusic.Stop ();
 		powerDown.Play ();
 		// Stops the countdown so it cannot later reach the end time and show the lose screen.
-		clicky.StopCoroutine (clicky.uppy);
+		clicky.StopCoroutine (clicky.countdown);
 		for (int i = 0; i < clicky.sounds.Count; i++) 
 		{
 			clicky.sounds [i].Stop ();

@@ -18,7 +18,7 @@ public class Timer : MonoBehaviour
 	public GameObject loseReactor;
 	public bool isBroadcastPlaying;
 	private bool lost;
-	public Coroutine uppy;
+	public Coroutine countdown;
 
 	// Use this for initialization
 	void Start () 
@@ -96,7 +96,7 @@ public class Timer : MonoBehaviour
 	{
 		timeElapsed = 0;
 		nextBroadcastTime = 15;
-		uppy = StartCoroutine (MyUpdate ());
+		countdown = StartCoroutine (MyUpdate ());
 	}
 		
 
@@ -109,7 +109,7 @@ public class Timer : MonoBehaviour
 		loseReactor.SetActive(true);
 		gameMusic.Stop ();
 		alarm.Play ();
-		StopCoroutine (uppy);
+		StopCoroutine (countdown);
 		for (int i = 0; i < sounds.Count; i++) 
 		{
 			sounds [i].Stop ();
